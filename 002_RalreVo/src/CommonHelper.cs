@@ -12,7 +12,7 @@ using System.Windows;
 using RalreVo.Models;
 using RalreVo.Properties;
 using RalreVo.Views;
-using TorlaVexTools.Web;
+using NetPowerHelpers.Web;
 using Newtonsoft.Json;
 using Application = System.Windows.Forms.Application;
 

@@ -5,7 +5,7 @@ using System.Data.SQLite;
 using System.Diagnostics;
 using System.Net.NetworkInformation;
 using System.Security.Cryptography;
-using TorlaVexTools.Web;
+using NetPowerHelpers.Web;
 using RalreVo.Properties;
 
 namespace RalreVo.Models
@@ -101,7 +101,7 @@ namespace RalreVo.Models
             var protocolMd5 = settings.ProtocolHash;
 
             // Any download failure throws here, before the stored hashes are touched.
-            using (var torlavexWebClient = new TorlaVexWebClient())
+            using (var torlavexWebClient = new NetPowerWebClient())
             using (var md5 = HashAlgorithm.Create())
             {
                 var policyBytes = torlavexWebClient.DownloadData(CommonHelper.CurrentPackage.PolicyUrl);

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Data.SQLite;
 using System.Threading.Tasks;
 using System.Windows;
-using TorlaVexTools.Mvvm;
+using NetPowerHelpers.Mvvm;
 
 namespace RalreVo.ViewModels
 {

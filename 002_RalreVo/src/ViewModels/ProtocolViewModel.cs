@@ -1,7 +1,7 @@
 using System.Threading;
 using System.Timers;
 using System.Windows;
-using TorlaVexTools.Mvvm;
+using NetPowerHelpers.Mvvm;
 using RalreVo.Models;
 using RalreVo.Properties;
 

@@ -11,7 +11,7 @@ namespace RalreVo.Views
             // SwitchLanguage updates this view too.
             Resources.MergedDictionaries[0] = CommonHelper.LanguageDic;
             // DataContext comes from the XAML, so it is only available after InitializeComponent.
-            Loaded += ((TorlaVexTools.Mvvm.ViewModelBase)DataContext).Loaded;
+            Loaded += ((NetPowerHelpers.Mvvm.ViewModelBase)DataContext).Loaded;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace RalreVo.Views
             Owner = Application.Current.MainWindow;
             // Swaps the XAML placeholder for the shared language dictionary.
             Resources.MergedDictionaries[0] = CommonHelper.LanguageDic;
-            Loaded += ((TorlaVexTools.Mvvm.ViewModelBase)DataContext).Loaded;
+            Loaded += ((NetPowerHelpers.Mvvm.ViewModelBase)DataContext).Loaded;
         }
 
         protected override void OnMouseDown(MouseButtonEventArgs e)

@@ -1,0 +1,11 @@
+namespace MelreTix.Models
+{
+    /// <summary>
+    /// 登录方式
+    /// </summary>
+    public enum LoginWay
+    {
+        QQ,
+        WeChat
+    }
+}

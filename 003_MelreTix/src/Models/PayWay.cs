@@ -1,0 +1,11 @@
+namespace MelreTix.Models
+{
+    /// <summary>
+    /// 支付方式
+    /// </summary>
+    public enum PayWay
+    {
+        WeChat,
+        Alipay
+    }
+}
