@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 using NetPowAnalysisUnite.MsgModels;
 using GoogleAnalysis.Shared;
 using static NetPowAnalysisUnite.MsgModels.PurchaseEventParamModel;
+using RalreVo.Models;
 
 namespace Notepad.Models
 {

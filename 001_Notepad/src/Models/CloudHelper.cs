@@ -1,4 +1,3 @@
-using NetPowerHelpers.IO;
 using NetPowerHelpers.Web;
 using MelreTix;
 using Notepad.Properties;

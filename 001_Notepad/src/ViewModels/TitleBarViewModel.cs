@@ -13,7 +13,7 @@ namespace Notepad.ViewModels
         #region 属性
 
         bool isMaximize;
-        public bool ShowEvaluate => PayManager.PackageInfo.PackageChannel == MelreTix.Models.PackageChannel.MicrosoftStore;
+        public bool ShowEvaluate => RalreVo.CommonHelper.CurrentChannel == RalreVo.Models.PackageChannel.MicrosoftStore;
 
         #endregion
 
