@@ -268,6 +268,16 @@ namespace Notepad.ViewModels
         #endregion
 
         #region 触发方法
+        /// <summary>
+        /// 选区起点所在的、类型为T的最内层文本元素；没有时为null
+        /// </summary>
+        private T FindSelectedElement<T>() where T : TextElement
+        {
+            var element = RichTextBox?.Selection.Start.Parent as TextElement;
+            while (element != null && !(element is T))
+                element = element.Parent as TextElement;
+            return element as T;
+        }
         private void ChangeStyle(string propertyName)
         {
             RaisePropertyChanged(propertyName);
