@@ -82,7 +82,7 @@ namespace RalreVo
 
         internal static ResourceDictionary LanguageDic { get; }
 
-        internal static string LanguageName { get; set; }
+        public static string LanguageName { get; internal set; }
 
         /// <summary>
         /// 初始化应用包信息。

@@ -6,13 +6,13 @@ using System.Windows.Markup;
 namespace RalreVo.Converters
 {
     /// <summary>
-    /// 将时间显示为绑定语言下的日期，可直接写作 {converter:DateConverter}
+    /// 将时间显示为 CommonHelper.LanguageName 语言下的日期，可直接写作 {converter:DateConverter}
     /// </summary>
     public class DateConverter : MarkupExtension, IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value is DateTime date ? date.ToString("D", culture) : value;
+            return value is DateTime date ? date.ToString("D", CultureInfo.GetCultureInfo(CommonHelper.LanguageName)) : value;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
