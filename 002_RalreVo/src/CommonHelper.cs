@@ -155,8 +155,8 @@ namespace RalreVo
                 "zh-CN",
             };
             // Partial names match the first entry that contains them, e.g. "en" gives "en-US". A
-            // name not in the list falls back to zh-CN.
-            languageName = languageList.FirstOrDefault(name => name.Contains(languageName));
+            // blank name or one not in the list falls back to zh-CN.
+            languageName = languageList.FirstOrDefault(name => !string.IsNullOrEmpty(languageName) && name.Contains(languageName));
 
             if (string.IsNullOrEmpty(languageName))
             {

@@ -165,8 +165,9 @@ namespace Qiniu.Storage
     public static class DownloadManager
     {
         /// <summary>
-        /// A file URI of the stored object; the domain is not used.
+        /// A file URI of the stored object; the local folder needs no token, so the domain, key pair and expiry
+        /// are not used.
         /// </summary>
-        public static string CreatePublishUrl(string domain, string key) => new Uri(LocalBucket.PathOf(key)).AbsoluteUri;
+        public static string CreatePrivateUrl(Mac mac, string domain, string key, int expireInSeconds = 3600) => new Uri(LocalBucket.PathOf(key)).AbsoluteUri;
     }
 }

@@ -19,7 +19,7 @@ namespace Notepad.Models
         #region 变量
         static readonly string AccessKey = "YOUR_ACCESS_KEY";
         static readonly string SecretKey = "YOUR_SECRET_KEY";
-        static readonly string Domain = "http://notepad-windows.example";
+        static readonly string Domain = "https://notepad-windows.example";
         static readonly string Bucket = "notepad-windows";
         static readonly string KeyFormat = "{0}/{1}/{2}.xaml";
         public static string RootDirName
@@ -79,8 +79,8 @@ namespace Notepad.Models
         public static FlowDocument DownloadNote(string cloudDirName, string noteName)
         {
             string srcKey = string.Format(KeyFormat, RootDirName, cloudDirName, noteName);
-            string downloadUrl = DownloadManager.CreatePublishUrl(Domain, srcKey);
-            downloadUrl += "?" + DateTime.Now.ToString("yyMMddHHmmss");
+            // 私有空间的授权链接，其过期时间每秒不同，链接不会命中缓存
+            string downloadUrl = DownloadManager.CreatePrivateUrl(mac, Domain, srcKey);
 
             FlowDocument noteFlowDocument = new FlowDocument();
             try
@@ -160,7 +160,7 @@ namespace Notepad.Models
         /// </summary>
         /// <param name="srcDirName">起始地子目录</param>
         /// <param name="destDirName">目的地子目录</param>
-        public static void MoveNotes(string srcDirName, string destDirName, List<string> noteNames)
+        public static bool MoveNotes(string srcDirName, string destDirName, List<string> noteNames)
         {
             var op = new List<string>();
             foreach (var noteName in noteNames)
@@ -172,6 +172,10 @@ namespace Notepad.Models
                 op.Add(opTemp);
             }
             var states = bucketManager.Batch(op);
+            if (states.Code == 200)
+                return true;
+            else
+                return false;
         }
         /// <summary>
         /// 删除云端的便签

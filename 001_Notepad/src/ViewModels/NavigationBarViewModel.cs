@@ -529,13 +529,16 @@ namespace Notepad.ViewModels
             var loadingView = new LoadingView();
             loadingView.ContentRendered += (sender, e) =>
             {
-                // Each note is uploaded from its file on disk; both flags are set so the next
-                // SaveUploadedState logs them.
+                // Each note is uploaded from its file on disk, so the open note's edits are saved
+                // first; both flags are set on success so the next SaveUploadedState logs them.
+                this.SaveNote(this.SelectedNote);
                 foreach (var note in this.SelectedFolder.Notes)
                 {
-                    CloudHelper.UploadNote(note.LocalFilePath);
-                    note.UploadedBefore = true;
-                    note.Uploaded = true;
+                    if (CloudHelper.UploadNote(note.LocalFilePath))
+                    {
+                        note.UploadedBefore = true;
+                        note.Uploaded = true;
+                    }
                 }
                 loadingView.Close();
             };
@@ -545,8 +548,9 @@ namespace Notepad.ViewModels
         public void SortNoteByTopMost()
         {
             var notes = Notes.ToList();
-            // Pinned notes first: n1 pinned and n2 not gives 0 - 1 = -1, so n1 comes first.
-            notes.Sort((n1, n2) => Convert.ToInt32(n2.TopMost) - Convert.ToInt32(n1.TopMost));
+            // Pinned notes first: n1 pinned and n2 not gives 0 - 1 = -1, so n1 comes first. List.Sort
+            // is unstable, so ties keep their order in Notes by index.
+            notes.Sort((n1, n2) => n1.TopMost != n2.TopMost ? Convert.ToInt32(n2.TopMost) - Convert.ToInt32(n1.TopMost) : Notes.IndexOf(n1) - Notes.IndexOf(n2));
             // A new collection, so anything holding the old one must be re-pointed.
             this.Notes = new ObservableCollection<NoteItemViewModel>(notes);
         }

@@ -147,14 +147,16 @@ namespace Notepad.ViewModels
                     }
                     else
                     {
-                        CloudHelper.MoveNote(DirName, NoteName, DirName, this.renamingName);
-                        this.NoteName = this.renamingName;
+                        if (CloudHelper.MoveNote(DirName, NoteName, DirName, this.renamingName))
+                        {
+                            this.NoteName = this.renamingName;
+                        }
                     }
                 }
             }
             // Always resets the edit text to the real name, so a blank, unchanged or blocked
             // rename shows the old name.
-            this.renamingName = this.NoteName;
+            this.RenamingName = this.NoteName;
         }
     }
 }

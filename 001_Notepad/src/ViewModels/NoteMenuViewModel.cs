@@ -220,6 +220,11 @@ namespace Notepad.ViewModels
                 {
                     return;
                 }
+                // The file on disk is uploaded, so the open note's edits are saved first.
+                if (note.IsLocal)
+                {
+                    LocalHelper.SaveXamlDocument(note.Document, note.LocalFilePath);
+                }
                 // IsLoading is true only while the upload runs off the UI thread. The upload
                 // result goes into Uploaded.
                 note.IsLoading = true;

@@ -97,7 +97,7 @@ namespace Notepad.ViewModels
         {
             using (Process process = new Process())
             {
-                process.StartInfo = new ProcessStartInfo("ms-windows-store://review/?productid=YOUR_PRODUCT_ID");
+                process.StartInfo = new ProcessStartInfo("ms-windows-store://review/?productid=YOUR_PRODUCT_ID") { UseShellExecute = true };
                 process.Start();
             }
         }
