@@ -32,10 +32,9 @@ namespace Notepad.Models
             // 上传统计信息
             string version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
-            var baseDIr = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            var filePath = new FileInfo(System.Windows.Forms.Application.ExecutablePath);
-            var firstInstallTime = new DateTimeOffset(baseDIr.CreationTime).ToUnixTimeMilliseconds();
-            var latestUpdateTime = new DateTimeOffset(baseDIr.LastWriteTime).ToUnixTimeMilliseconds();
+            var baseDir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            var firstInstallTime = new DateTimeOffset(baseDir.CreationTime).ToUnixTimeMilliseconds();
+            var latestUpdateTime = new DateTimeOffset(baseDir.LastWriteTime).ToUnixTimeMilliseconds();
             NetPowAnalysisManager.ReportAppLaunch(AnalysisAppName, version, NetPowerPlatform, firstInstallTime, latestUpdateTime, NetPowerAnalysisDBFolderName, false);
 
             // 初始化GA

@@ -191,7 +191,6 @@ namespace Notepad.ViewModels
             DirectoryInfo root = new DirectoryInfo(LocalHelper.RootDirPath);
             // Newest-created folder first.
             var dirs = root.GetDirectories().OrderBy(d => d.CreationTime).Reverse();
-            dirs.Reverse();
             foreach (var d in dirs)
             {
                 // The encrypted folder and recycle bin are shown as their own sidebar entries, not

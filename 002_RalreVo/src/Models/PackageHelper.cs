@@ -101,11 +101,11 @@ namespace RalreVo.Models
             var protocolMd5 = settings.ProtocolHash;
 
             // Any download failure throws here, before the stored hashes are touched.
-            using (var torlavexWebClient = new NetPowerWebClient())
+            using (var webClient = new NetPowerWebClient())
             using (var md5 = HashAlgorithm.Create())
             {
-                var policyBytes = torlavexWebClient.DownloadData(CommonHelper.CurrentPackage.PolicyUrl);
-                var protocolBytes = torlavexWebClient.DownloadData(CommonHelper.CurrentPackage.ProtocolUrl);
+                var policyBytes = webClient.DownloadData(CommonHelper.CurrentPackage.PolicyUrl);
+                var protocolBytes = webClient.DownloadData(CommonHelper.CurrentPackage.ProtocolUrl);
                 // BitConverter gives dash-separated hex such as "0A-1B-2C". The stored defaults
                 // are empty, so the first check always reports a change.
                 var policyString = BitConverter.ToString(md5.ComputeHash(policyBytes));
